@@ -36,7 +36,7 @@ static class Program
         // SizerTag(): this label keeps its font and size.
         Label fixed_label = new Label();
         fixed_label.Text = "Fixed";
-        fixed_label.Font = new Font("Arial", 10);
+        fixed_label.Font = new Font("Arial", 10, FontStyle.Bold);
         fixed_label.Tag = new SizerTag();
         fixed_label.SetBounds(10, 260, 80, 20);
         fixed_label.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
