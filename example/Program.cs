@@ -33,15 +33,15 @@ static class Program
         check.SetBounds(10, 10, 150, 24);
         panel.Controls.Add(check);
 
-        // SizerTag(): this label keeps its font and size.
-        Label fixed_label = new Label();
-        fixed_label.Text = "Fixed";
-        fixed_label.Font = new Font("Arial", 10, FontStyle.Bold);
-        fixed_label.Tag = new SizerTag();
-        fixed_label.SetBounds(10, 260, 80, 20);
-        fixed_label.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+        // SizerTag(): this button keeps its font and size.
+        Button held = new Button();
+        held.Text = "Fixed";
+        held.Font = new Font("Arial", 10);
+        held.Tag = new SizerTag();
+        held.SetBounds(10, 260, 80, 20);
+        held.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
 
-        form.Controls.AddRange(new Control[] { label, box, button, panel, fixed_label });
+        form.Controls.AddRange(new Control[] { label, box, button, panel, held });
         Sizer sizer = new Sizer(form);
         sizer.Enable = true;
         Application.Run(form);
