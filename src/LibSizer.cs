@@ -301,7 +301,7 @@ namespace Library
                     {
                         int i, j;
                         // Children are removed first so nothing remains listed under a control
-                        // that has left the list. Removing from ControlList after the break ends
+                        // that has left the list. The break right after ControlList.Remove ends
                         // the loop, so the enumerator is not used again.
                         for (j = the_control.Controls.Count, i = 0; i < j; i++)
                         {
